@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
+
+/// <summary>
+/// Enemy attack on the player: within mindistance it plays the hit animation and grows the health
+/// bar.
+/// </summary>
+public class PlayerHandler : MonoBehaviour
+{
+
+    public Animator playerAnim;
+    public ThirdPersonCharacter tpc;
+    public float mindistance;
+    public float distt;
+    int cont = 0;
+    public GameObject PlayerHealthBar;
+
+    private GameManager mGameManager;
+
+    void Start()
+    {
+        tpc = GameObject.FindGameObjectWithTag("MyPlayer").GetComponent<ThirdPersonCharacter>();
+        mGameManager = FindObjectOfType<GameManager>();
+        playerAnim = GetComponent<Animator>();
+    }
+
+    public void HealthDec()
+    {
+        Vector3 pos = PlayerHealthBar.transform.localScale;
+
+        // A larger x means more damage; at 0.002 per call, 500 calls take an empty bar to 1 and
+        // fail the level.
+        pos = new Vector3(pos.x + 0.002f, pos.y, pos.z);
+        PlayerHealthBar.transform.localScale = pos;
+        if (pos.x>=1)
+        {
+            Debug.Log("player is killed");
+            mGameManager.levelFailed();
+        }
+        
+    }
+    public void DestroyPlayer()
+    {
+        gameObject.SetActive(false);
+    }
+
+    void Update()
+    {
+    distt = Vector3.Distance(tpc.transform.position, transform.position);
+        if (distt <= mindistance)
+        {
+            playerAnim.SetBool("isHit", true);
+            // Called every frame while in range, so a separate delayed HealthDec is queued each
+            // frame and the damage arrives two seconds later in one burst.
+            Invoke("HealthDec", 2f);
+        }
+        else
+        {
+            playerAnim.SetBool("isHit",false);
+        }
+    }
+ }

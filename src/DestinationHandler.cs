@@ -35,6 +35,7 @@ public class DestinationHandler : MonoBehaviour
     void Awake()
     {
         gpController = FindObjectOfType<GameplayController>();
+        Movement.destination = transform.position;
         gameObject.GetComponent<MeshRenderer>().enabled = true;
 
         CoinsController.SetActive(false);

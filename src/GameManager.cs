@@ -388,6 +388,7 @@ public class GameManager : MonoBehaviour {
         // Unlocking uses the level number from before the increment.
         unlockLevels(PlayerPositionManager.currentLevel);
         PlayerPositionManager.currentLevel++;
+        PlayerPrefs.SetInt("SelectedLevel", PlayerPositionManager.currentLevel);
         Application.LoadLevel("loading");
     }
     public void backToMain()

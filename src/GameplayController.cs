@@ -15,7 +15,7 @@ public class GameplayController : MonoBehaviour
     public GameObject BlackOut;
     public int levelno;
     public GameObject SignalWarning;
-    public GameplayScreensHandler gpControllerMain;
+    public GameManager gpControllerMain;
     public Text ObjectiveText;
     public GameObject Objective;
     public Text CoinsText;
@@ -75,7 +75,7 @@ public class GameplayController : MonoBehaviour
         }
         // These lookups must come before initRoutes and the door handlers; OpenDoor and
         // DestinationDoorOpen use PPH and DH found here.
-        gpControllerMain = FindObjectOfType<GameplayScreensHandler>();
+        gpControllerMain = FindObjectOfType<GameManager>();
         PPH = FindObjectOfType<PassengerPickHandler>();
         DH = FindObjectOfType<DestinationHandler>();
         // Takes the argument but the loop compares against levelno, so both must hold the same
@@ -229,32 +229,32 @@ public class GameplayController : MonoBehaviour
     }
     public void PauseBtn()
     {
-        gpControllerMain.PauseButtonPressed();
+        gpControllerMain.pauseGame();
     }
     public void LevelComplete()
     {
-        GameplayScreensHandler.LevelDidCompleted();
+        GameManager.instance.levelComplete();
     }
     public void LevelFailed()
     {
-        GameplayScreensHandler.LevelDidFailed();
+        GameManager.instance.levelFailed();
     }
     public void NextLevelBtn()
     {
-        gpControllerMain.NextLevelButtonPressed();
+        gpControllerMain.nextLevel();
     }
     public void ReplayBtn()
     {
-        gpControllerMain.RestartButtonPressed();
+        gpControllerMain.restartGame();
         AdInitializer.ShowGameStartedAdd();
     }
     public void ResumeBtn()
     {
-        gpControllerMain.ResumeButtonPressed();
+        gpControllerMain.resumeGame();
     }
     public void HomeBtn()
     {
-        gpControllerMain.HomeButtonPressed();
+        gpControllerMain.backToMain();
         AdInitializer.ShowBackToMainMenuScreenAdd();
     }
 

@@ -105,6 +105,7 @@ public class LevelLockManager : MonoBehaviour
     public void startLevel(int levelNumber )
     {
         PlayerPositionManager.currentLevel = levelNumber;
+        PlayerPrefs.SetInt("SelectedLevel", levelNumber);
         Debug.Log("Start Level/ PlayerPositionManager.currentLevel: " + levelNumber);
     }
     public void GoBtnClick() {

@@ -4,10 +4,10 @@ public class TrainCrash : MonoBehaviour {
 	public GameObject CrashImage;
 	public Rigidbody TrainEngine;
 	
-	private GameplayScreensHandler  GPSH;
+	private GameManager  GPSH;
 	// Use this for initialization
 	void Start () {
-		GPSH = FindObjectOfType<GameplayScreensHandler>();
+		GPSH = FindObjectOfType<GameManager>();
 	
 	}
 	/// <summary>
@@ -27,6 +27,6 @@ public class TrainCrash : MonoBehaviour {
 	public void GameFailedDueToCrash()
 	{
 		CrashImage.SetActive(false);
-		GameplayScreensHandler.LevelDidFailed();
+		GameManager.instance.levelFailed();
 	}
 }

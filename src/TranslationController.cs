@@ -9,7 +9,7 @@ public class TranslationController : MonoBehaviour {
 
 
 
-	void OnEnble()
+	void OnEnable()
 	{
 		ChangeLanguageTo("EN");
 		ResetLanguages ();

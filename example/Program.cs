@@ -1,0 +1,143 @@
+// The start: builds train level 0 as its scene holds it, then does the engine's part: runs frames,
+// gives the player's input and sends the station's trigger message, until the level-complete menu shows.
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The objects of train level 0: a route with one crossing, the train, one prisoner aboard and the
+/// station ahead, with the game's controllers wired as the scene wires them.
+/// </summary>
+public class TrainLevel
+{
+    public GameplayController gameplay;
+    public GameManager manager;
+    public RouteController routes;
+    public CrossingInfo crossing;
+    public Movement movement;
+    public Rigidbody engine;
+    public DestinationHandler station;
+    public MoveCharacter prisoner;
+    public SoundController sounds;
+
+    public static T Add<T>(GameObject owner) where T : Component
+    {
+        var component = owner.AddComponent<T>();
+        Engine.Fill(component);
+        return component;
+    }
+
+    public static TrainLevel Build(int level = 0)
+    {
+        var scene = new TrainLevel();
+        PlayerPrefs.SetInt("SelectedLevel", level);
+        scene.sounds = Add<SoundController>(new GameObject("Sounds"));
+
+        var train = new GameObject("TrainEngine") { tag = "train" };
+        scene.engine = train.AddComponent<Rigidbody>();
+        scene.engine.mass = 20000;
+        scene.engine.isKinematic = true;
+        scene.movement = Add<Movement>(train);
+        scene.movement.engineNcarts = new[] { scene.engine };
+        train.AddComponent<BoxCollider>();
+
+        var route = new GameObject("Route" + level);
+        scene.crossing = new CrossingInfo { CenterTrack = true };
+        Engine.Fill(new GameObject("Crossing").AddComponent<CrossingHandler>());
+        foreach (var field in typeof(CrossingInfo).GetFields())
+            if (field.FieldType == typeof(GameObject)) field.SetValue(scene.crossing, new GameObject(field.Name));
+        scene.crossing.CrossingObject = GameObject.Find("Crossing");
+        scene.crossing.StartPosition = new GameObject("StartPosition").transform;
+        Add<RouteHandler>(route).ActiveCrossingInfo = new[] { scene.crossing };
+        var routes = new GameObject[level + 1];
+        for (int i = 0; i < routes.Length; i++) routes[i] = i == level ? route : new GameObject("Route" + i);
+        scene.routes = Add<RouteController>(new GameObject("Routes"));
+        scene.routes.Routes = routes;
+
+        scene.gameplay = Add<GameplayController>(new GameObject("GameplayController"));
+        scene.gameplay.routesCrontroller = scene.routes;
+        scene.gameplay.TrainEngine = train;
+        scene.gameplay.Train = train;
+        scene.gameplay.soundController = scene.sounds;
+        scene.manager = Add<GameManager>(new GameObject("GameManager"));
+        scene.manager.soundController = scene.sounds;
+
+        var stationObject = new GameObject("Station");
+        stationObject.transform.position = new Vector3(0, 0, 40);
+        stationObject.AddComponent<MeshRenderer>();
+        stationObject.AddComponent<BoxCollider>().size = new Vector3(10, 10, 10);
+        scene.station = Add<DestinationHandler>(stationObject);
+        scene.station.StopEngine = scene.station.engine = scene.engine;
+        scene.station.Engine = train;
+        scene.station.slider = scene.movement.speedSlider;
+        scene.station.EnginePos.transform.position = scene.station.TrainPos.transform.position = stationObject.transform.position;
+        scene.station.coin1.AddComponent<Animator>();
+        scene.station.coin2.AddComponent<Animator>();
+        scene.station.Doors = new[] { Add<Animator>(new GameObject("Door")) };
+        scene.station.BusOutPositions = new GameObject[10];
+        for (int i = 0; i < 10; i++)
+        {
+            scene.station.BusOutPositions[i] = new GameObject("Exit" + i);
+            scene.station.BusOutPositions[i].transform.position = new Vector3(6, 0, 36 + i);
+        }
+
+        var passenger = new GameObject("Prisoner");
+        passenger.AddComponent<Animator>();
+        passenger.AddComponent<NavMeshAgent>();
+        scene.prisoner = passenger.AddComponent<MoveCharacter>();
+        scene.prisoner.Passenger = passenger;
+        scene.prisoner.ParentTrain = train;
+        scene.prisoner.ParentPassenger = scene.station.destinationParent;
+        scene.prisoner.speed = 3.5f;
+        passenger.transform.SetParent(train.transform);
+        scene.station.characters = new[] { passenger };
+        return scene;
+    }
+
+    /// <summary>The prisoner sits aboard, as boarding at the first station leaves him.</summary>
+    public void Boarded()
+    {
+        prisoner.isPassengerPick = false;
+        prisoner.isPassengerDrop = true;
+    }
+
+    /// <summary>Runs frames, sending the station OnTriggerStay while the train is inside it, until done or timed out.</summary>
+    public bool RunUntil(Func<bool> done, float seconds)
+    {
+        var box = station.GetComponent<BoxCollider>();
+        for (float t = 0; t < seconds && !done(); t += 1f / 60)
+        {
+            var offset = engine.transform.position - station.transform.position;
+            if (Mathf.Abs(offset.x) < box.size.x / 2 && Mathf.Abs(offset.z) < box.size.z / 2)
+                station.SendMessage("OnTriggerStay", engine.GetComponent<BoxCollider>());
+            Engine.Frame();
+        }
+        return done();
+    }
+}
+
+static class Program
+{
+    static int Main()
+    {
+        Engine.Reset();
+        var level = TrainLevel.Build();
+        Engine.Frame();
+        Console.WriteLine("Objective: " + level.gameplay.ObjectiveText.text);
+        level.gameplay.HideO();
+        level.Boarded();
+        level.movement.speedSlider.value = 0.5f;
+        if (!level.RunUntil(() => level.station.Done, 60)) return Fail("the train never stopped at the station");
+        Console.WriteLine("Stopped at the station, " + level.movement.DistanceText.text + " m from its centre");
+        level.RunUntil(() => level.station.CloseDoorBtn.activeSelf, 2);
+        level.gameplay.DestinationDoorOpen();
+        if (!level.RunUntil(() => level.manager.levelCompleteMenu.activeSelf, 30)) return Fail("the level never completed");
+        Console.WriteLine("Level complete. Coins: " + PlayerPrefs.GetInt("TotalCoins"));
+        return 0;
+    }
+
+    static int Fail(string why)
+    {
+        Console.WriteLine("Example failed: " + why);
+        return 1;
+    }
+}

@@ -41,12 +41,8 @@ public class TrainLevel
         train.AddComponent<BoxCollider>();
 
         var route = new GameObject("Route" + level);
-        scene.crossing = new CrossingInfo { CenterTrack = true };
-        Engine.Fill(new GameObject("Crossing").AddComponent<CrossingHandler>());
-        foreach (var field in typeof(CrossingInfo).GetFields())
-            if (field.FieldType == typeof(GameObject)) field.SetValue(scene.crossing, new GameObject(field.Name));
-        scene.crossing.CrossingObject = GameObject.Find("Crossing");
-        scene.crossing.StartPosition = new GameObject("StartPosition").transform;
+        scene.crossing = Crossing("Crossing");
+        scene.crossing.CenterTrack = true;
         Add<RouteHandler>(route).ActiveCrossingInfo = new[] { scene.crossing };
         var routes = new GameObject[level + 1];
         for (int i = 0; i < routes.Length; i++) routes[i] = i == level ? route : new GameObject("Route" + i);
@@ -91,6 +87,17 @@ public class TrainLevel
         passenger.transform.SetParent(train.transform);
         scene.station.characters = new[] { passenger };
         return scene;
+    }
+
+    /// <summary>A crossing with its signals, objects, start position and a CrossingHandler over three tracks.</summary>
+    public static CrossingInfo Crossing(string name)
+    {
+        var crossing = new CrossingInfo();
+        foreach (var field in typeof(CrossingInfo).GetFields())
+            if (field.FieldType == typeof(GameObject)) field.SetValue(crossing, new GameObject(name + field.Name));
+        Engine.Fill(crossing.CrossingObject.AddComponent<CrossingHandler>());
+        crossing.StartPosition = new GameObject(name + "Start").transform;
+        return crossing;
     }
 
     /// <summary>The prisoner sits aboard, as boarding at the first station leaves him.</summary>

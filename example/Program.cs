@@ -1,6 +1,7 @@
 // The start: builds train level 0 as its scene holds it, then does the engine's part: runs frames,
 // gives the player's input and sends the station's trigger message, until the level-complete menu shows.
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -76,16 +77,7 @@ public class TrainLevel
             scene.station.BusOutPositions[i].transform.position = new Vector3(6, 0, 36 + i);
         }
 
-        var passenger = new GameObject("Prisoner");
-        passenger.AddComponent<Animator>();
-        passenger.AddComponent<NavMeshAgent>();
-        scene.prisoner = passenger.AddComponent<MoveCharacter>();
-        scene.prisoner.Passenger = passenger;
-        scene.prisoner.ParentTrain = train;
-        scene.prisoner.ParentPassenger = scene.station.destinationParent;
-        scene.prisoner.speed = 3.5f;
-        passenger.transform.SetParent(train.transform);
-        scene.station.characters = new[] { passenger };
+        scene.prisoner = scene.Prisoner("Prisoner");
         return scene;
     }
 
@@ -100,11 +92,30 @@ public class TrainLevel
         return crossing;
     }
 
-    /// <summary>The prisoner sits aboard, as boarding at the first station leaves him.</summary>
+    /// <summary>A prisoner seated on the train, who gets off at the station's exits.</summary>
+    public MoveCharacter Prisoner(string name)
+    {
+        var passenger = new GameObject(name);
+        passenger.AddComponent<Animator>();
+        passenger.AddComponent<NavMeshAgent>();
+        var prisoner = passenger.AddComponent<MoveCharacter>();
+        prisoner.Passenger = passenger;
+        prisoner.ParentTrain = engine.gameObject;
+        prisoner.ParentPassenger = station.destinationParent;
+        prisoner.speed = 3.5f;
+        passenger.transform.SetParent(engine.transform);
+        station.characters = station.characters.Append(passenger).ToArray();
+        return prisoner;
+    }
+
+    /// <summary>The prisoners sit aboard, as boarding at the first station leaves them.</summary>
     public void Boarded()
     {
-        prisoner.isPassengerPick = false;
-        prisoner.isPassengerDrop = true;
+        foreach (var passenger in station.characters)
+        {
+            passenger.GetComponent<MoveCharacter>().isPassengerPick = false;
+            passenger.GetComponent<MoveCharacter>().isPassengerDrop = true;
+        }
     }
 
     /// <summary>Runs frames, sending the station OnTriggerStay while the train is inside it, until done or timed out.</summary>

@@ -22,7 +22,7 @@ public class EarlyIndicator : MonoBehaviour {
 
         if (other.CompareTag("train"))
         {
-            warning.GetComponentInChildren<Text>().text = textToShow;
+            warning.GetComponentInChildren<Text>(true).text = textToShow;
             warning.SetActive(true);
             if (runTraffic)
             {

@@ -105,15 +105,14 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
-        /// <summary>Searches this object and its children, depth first; inactive ones only when asked.</summary>
+        /// <summary>Searches this object, then its children depth first; inactive children only when asked.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            if (!includeInactive && !activeInHierarchy) return default;
             var own = GetComponent<T>();
             if (own != null) return own;
             foreach (var child in transform.children)
             {
-                var found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+                var found = includeInactive || child.gameObject.activeInHierarchy ? child.gameObject.GetComponentInChildren<T>(includeInactive) : default;
                 if (found != null) return found;
             }
             return default;

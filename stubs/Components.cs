@@ -26,10 +26,7 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-    }
+    public class Collider : Component { }
 
     public class BoxCollider : Collider
     {
@@ -52,8 +49,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public float distance;
-        public Vector3 point;
-        public Collider collider;
     }
 
     public static class Physics
@@ -66,7 +61,7 @@ namespace UnityEngine
             var dir = end - start;
             foreach (var box in Object.FindObjectsOfType<BoxCollider>())
             {
-                if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
+                if ((layerMask & (1 << box.gameObject.layer)) == 0) continue;
                 var c = box.transform.position + box.center;
                 var half = Vector3.Scale(box.size, box.transform.localScale) / 2;
                 float tMin = 0, tMax = 1;
@@ -87,7 +82,7 @@ namespace UnityEngine
                 }
                 if (tMin > tMax || tMin * dir.magnitude >= best) continue;
                 best = tMin * dir.magnitude;
-                hit = new RaycastHit { distance = best, point = start + dir * tMin, collider = box };
+                hit = new RaycastHit { distance = best };
             }
             return best < float.MaxValue;
         }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get; internal set; }
-        public static float time => (float)Engine.now;
     }
 
     public static class Debug

@@ -37,13 +37,13 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            var source = original as GameObject ?? ((Component)original).gameObject;
+            var source = (GameObject)original;
             var copy = Engine.Copy(source, null);
             copy.name = source.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.SetActive(source.activeSelf);
-            return original is Component c ? copy.GetComponent(c.GetType()) : copy;
+            return copy;
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
@@ -103,7 +103,6 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         /// <summary>Searches this object, then its children depth first; inactive children only when asked.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -139,7 +138,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
@@ -217,8 +215,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
@@ -250,7 +246,5 @@ namespace UnityEngine
             var d = worldPosition - position;
             if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, Vector3.up);
         }
-
-        public void LookAt(Transform target) => LookAt(target.position);
     }
 }

@@ -132,7 +132,8 @@ public class EscapeTests : SceneTest
         enemy.Damage();
         enemy.Damage();
         Assert.Equal((1.6f, false), (enemy.GangsterHealthBar.transform.localScale.x, enemy.isDead));
-        Assert.Contains("Gangster health bar: 2", Log(() => { enemy.Damage(); enemy.Damage(); }));
+        var deaths = Log(() => { enemy.Damage(); enemy.Damage(); }).Split("Gangster health bar: 2");
+        Assert.Equal(2, deaths.Length);
         Assert.Equal((2f, true, false, false, true), (enemy.GangsterHealthBar.transform.localScale.x, enemy.isDead, enemy.transform.GetChild(0).gameObject.activeSelf, enemy.Anim.GetBool("isPunching"), enemy.Anim.GetBool("isDead")));
         Assert.False(player.GetComponent<Animator>().GetBool("playerReaction"));
         Engine.Run(3.05f);

@@ -71,6 +71,8 @@ namespace UnityEngine
             Time.timeScale = 1; Time.deltaTime = 0;
             PlayerPrefs.DeleteAll();
             Input.Reset();
+            Screen.width = 1920;
+            Screen.height = 1080;
             Application.Reset();
             AudioListener.volume = 1;
             Random.rng = new System.Random(1);

@@ -120,8 +120,6 @@ namespace UnityEngine
             keys.Clear(); axes.Clear(); touches.Clear();
             mousePosition = Vector3.zero;
             EndFrame();
-            Screen.width = 1920;
-            Screen.height = 1080;
         }
     }
 

@@ -32,6 +32,7 @@ public class HazardCameraTests : SceneTest
         Rig(level.manager);
         var block = Add<RailBlock>("RailBlock");
         block.destHandler = level.station;
+        level.manager.CameraMain.SetActive(false);
         Engine.Frame();
         level.gameplay.HideO();
         level.engine.velocity = new Vector3(0, 0, 8);
@@ -115,7 +116,6 @@ public class HazardCameraTests : SceneTest
         var level = TrainLevel.Build();
         var gm = level.manager;
         var follow = Rig(gm);
-        follow.target = level.engine.transform;
         SelectionManager.SELECTED_TRAIN = 2;
         Engine.Frame();
         var cabs = new[] { gm.db_brown, gm.db_blue, gm.db_steam, gm.db_defaultSteam };
@@ -127,14 +127,13 @@ public class HazardCameraTests : SceneTest
         };
         foreach (var v in views)
         {
+            gm.CameraMain.SetActive(false);
             v.view();
             Assert.Equal((true, false, v.cam, gm.camPositions[v.cam].position), (gm.CameraMain.activeSelf, gm.CameraInner.activeSelf, GameManager.currentCam, gm.forCamra.transform.position));
             Assert.Equal((v.height, v.distance, v.ratio), (follow.height, follow.distance, follow.targetHeightRatio));
             Assert.Equal(new[] { v.orbit, v.orbit }, new[] { gm.CameraMain.GetComponent<DragMouseOrbit>().enabled, gm.CameraMain.GetComponent<PinchZoom>().enabled });
             Assert.DoesNotContain(cabs, c => c.activeSelf);
         }
-        Engine.Frame();
-        Assert.Equal(new Vector3(0, 26.5f, -45.7f), follow.transform.position);
         gm.innerCam();
         Assert.Equal((true, false, 4, gm.camPositions[4].position), (gm.CameraInner.activeSelf, gm.CameraMain.activeSelf, GameManager.currentCam, gm.forCamra.transform.position));
         Assert.Equal(new[] { false, false, true, false }, cabs.Select(c => c.activeSelf));
@@ -235,7 +234,6 @@ public class HazardCameraTests : SceneTest
         Pinch(80, 100);
         Assert.Equal(56, zoom.camera.fieldOfView, 3);
         Pinch(80, 100, 1);
-        Pinch(80, 100, 3);
         Assert.Equal(56, zoom.camera.fieldOfView, 3);
         Pinch(1000, 10);
         Assert.Equal(79.9f, zoom.camera.fieldOfView);

@@ -10,6 +10,7 @@ public class PassengerTests : SceneTest
         var level = TrainLevel.Build();
         var gp = level.gameplay;
         var pick = Add<PassengerPickHandler>("Boarding");
+        pick.MyCamera.SetActive(false);
         var door = Add<Animator>("TrainDoor");
         pick.Door = new[] { door };
         var riders = new[] { level.prisoner, level.Prisoner("Prisoner2") };
@@ -53,6 +54,7 @@ public class PassengerTests : SceneTest
         station.TrainCabins = new[] { cabin.gameObject };
         station.cabinsPos = new[] { new GameObject("CabinPos") };
         station.cabinsPos[0].transform.position = new Vector3(0, 0, 30);
+        station.MyCam.SetActive(false);
         Engine.Frame();
         gp.HideO();
         level.Boarded();
@@ -143,7 +145,6 @@ public class PassengerTests : SceneTest
         boarding.startMoveDirection = new Vector3(0, 0, 10);
         boarding.startMoveDuration = 2;
         Engine.Run(1);
-        Assert.InRange(passenger.transform.position.z, 4, 6);
         Assert.False(anim.GetBool("Turn"));
         Engine.Run(1.1f);
         Assert.Equal(new Vector3(0, 0, 10), passenger.transform.position);

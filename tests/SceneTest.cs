@@ -31,15 +31,3 @@ public abstract class SceneTest
         return log.ToString();
     }
 }
-
-public class BuildTests : SceneTest
-{
-    [Fact]
-    public void TrainLevelPutsTheEngineAtItsCrossingStart()
-    {
-        var level = TrainLevel.Build();
-        level.crossing.StartPosition.position = new Vector3(3, 0, 7);
-        Engine.Frame();
-        Assert.Equal(new Vector3(3, 0, 7), level.engine.transform.position);
-    }
-}

@@ -19,10 +19,18 @@ public class TrainLevelTests : SceneTest
         gp.routesCrontroller.Routes[2].GetComponent<RouteHandler>().ActiveCrossingInfo = new[] { level.crossing, last };
         level.routes.CrossingJunctions = new[] { new GameObject("Junction") };
         gp.Trains = new[] { new GameObject("Local"), new GameObject("Bullet"), new GameObject("Steam") };
+        var routes = level.routes.Routes;
+        // The scene holds what the level turns on switched off.
+        foreach (var o in new[] { gp.Trains[1], gp.TrainControls, gp.InnerCamDB, gp.Objective, gp.BlackOut, routes[2], level.crossing.RightGreenSignal, last.LeftGreenSignal })
+            o.SetActive(false);
+        foreach (var c in new[] { level.crossing, last })
+        {
+            c.EndObject.SetActive(false);
+            c.CrossingObject.SetActive(false);
+        }
         gp.CabinMat = new[] { new Material(), new Material() };
         gp.Train0 = new[] { new Texture(), new Texture() };
         gp.Train1 = new[] { new Texture(), new Texture() };
-        var routes = level.routes.Routes;
         Engine.Frame();
         Assert.Equal(new[] { true, true, false }, routes.Select(r => r == null));
         Assert.True(routes[2].activeSelf);
@@ -48,6 +56,7 @@ public class TrainLevelTests : SceneTest
     public void EscapeLevelGetsTheOnFootControls()
     {
         var gp = TrainLevel.Build(1).gameplay;
+        foreach (var o in new[] { gp.Player, gp.Joystick, gp.TpsCam, gp.HealthBar, gp.HitBtn }) o.SetActive(false);
         Engine.Frame();
         Assert.All(Shown(gp.Player, gp.Joystick, gp.TpsCam, gp.HealthBar, gp.HitBtn), Assert.True);
         Assert.All(Shown(gp.TrainControls, gp.DoorBtn, gp.CloseDoorBtn), Assert.False);
@@ -147,6 +156,7 @@ public class TrainLevelTests : SceneTest
     public void GameManagerPicksTheDriverAndMarksTheFirstLogin()
     {
         var gm = TrainLevel.Build().manager;
+        gm.PoliceDriver.SetActive(false);
         gm.PrisonerDriver.SetActive(false);
         gm.LoadingScreen.SetActive(true);
         Engine.Frame();
@@ -156,6 +166,7 @@ public class TrainLevelTests : SceneTest
         PlayerPrefs.SetInt("1stLogin", 1);
         gm = TrainLevel.Build(3).manager;
         gm.PoliceDriver.SetActive(false);
+        gm.PrisonerDriver.SetActive(false);
         Engine.Frame();
         Assert.Equal(new[] { false, true }, Shown(gm.PoliceDriver, gm.PrisonerDriver));
         Assert.Equal(1, PlayerPrefs.GetInt("1stLogin"));

@@ -128,12 +128,14 @@ public class HazardCameraTests : SceneTest
         foreach (var v in views)
         {
             gm.CameraMain.SetActive(false);
+            gm.CameraInner.SetActive(true);
             v.view();
             Assert.Equal((true, false, v.cam, gm.camPositions[v.cam].position), (gm.CameraMain.activeSelf, gm.CameraInner.activeSelf, GameManager.currentCam, gm.forCamra.transform.position));
             Assert.Equal((v.height, v.distance, v.ratio), (follow.height, follow.distance, follow.targetHeightRatio));
             Assert.Equal(new[] { v.orbit, v.orbit }, new[] { gm.CameraMain.GetComponent<DragMouseOrbit>().enabled, gm.CameraMain.GetComponent<PinchZoom>().enabled });
             Assert.DoesNotContain(cabs, c => c.activeSelf);
         }
+        foreach (var c in cabs) c.SetActive(true);
         gm.innerCam();
         Assert.Equal((true, false, 4, gm.camPositions[4].position), (gm.CameraInner.activeSelf, gm.CameraMain.activeSelf, GameManager.currentCam, gm.forCamra.transform.position));
         Assert.Equal(new[] { false, false, true, false }, cabs.Select(c => c.activeSelf));

@@ -129,7 +129,8 @@ public class MenuTests : SceneTest
         Engine.Run(0.45f);
         Assert.False(selection.LevelSelection.activeSelf);
         Engine.Run(0.1f);
-        Assert.True(selection.LevelSelection.activeSelf && !VehiclesShown(selection));
+        Assert.True(selection.LevelSelection.activeSelf);
+        Assert.False(selection.VehicleSelectionCanvas.activeSelf || selection.vehicle.activeSelf || selection.vehicleCam.activeSelf);
         selection.BackToVehicleSelection();
         Engine.Run(0.55f);
         Assert.True(VehiclesShown(selection) && !selection.LevelSelection.activeSelf && !selection.BlackOut.activeSelf);
@@ -239,6 +240,7 @@ public class MenuTests : SceneTest
         levels.startLevel(3);
         Assert.Equal((3, 3), (PlayerPositionManager.currentLevel, PlayerPrefs.GetInt("SelectedLevel")));
         levels.SelectionPanel.SetActive(true);
+        levels.LevelSelection.SetActive(false);
         levels.GoBtnClick();
         Assert.True(levels.LevelSelection.activeSelf && !levels.SelectionPanel.activeSelf);
         Assert.Empty(Engine.Scenes);

@@ -57,6 +57,7 @@ public class PassengerTests : SceneTest
         station.MyCam.SetActive(false);
         Engine.Frame();
         gp.HideO();
+        Engine.Run(0.25f);
         level.Boarded();
         level.movement.speedSlider.value = 0.6f;
         level.engine.isKinematic = false;

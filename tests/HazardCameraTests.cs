@@ -136,10 +136,11 @@ public class HazardCameraTests : SceneTest
             Assert.DoesNotContain(cabs, c => c.activeSelf);
         }
         foreach (var c in cabs) c.SetActive(true);
+        gm.CameraMain.GetComponent<DragMouseOrbit>().enabled = gm.CameraMain.GetComponent<PinchZoom>().enabled = true;
         gm.innerCam();
         Assert.Equal((true, false, 4, gm.camPositions[4].position), (gm.CameraInner.activeSelf, gm.CameraMain.activeSelf, GameManager.currentCam, gm.forCamra.transform.position));
         Assert.Equal(new[] { false, false, true, false }, cabs.Select(c => c.activeSelf));
-        Assert.False(gm.CameraMain.GetComponent<DragMouseOrbit>().enabled);
+        Assert.False(gm.CameraMain.GetComponent<DragMouseOrbit>().enabled || gm.CameraMain.GetComponent<PinchZoom>().enabled);
         gm.changeCameraNow();
         Assert.Equal((1, false, false), (GameManager.currentCam, gm.gpController.InnerCamDB.activeSelf, gm.Drivers.activeSelf));
         gm.changeCameraNow();

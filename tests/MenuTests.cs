@@ -39,6 +39,8 @@ public class MenuTests : SceneTest
         var menu = Add<SocailManager>("Menu");
         TrainLevel.Add<SoundController>(menu.Sounds);
         Engine.Frame();
+        PlayerPrefs.SetInt("Menu", 1);
+        PlayerPrefs.SetInt("FreeMode", 1);
         Assert.Contains("Ad: start button", Log(() => menu.gotoLevel("LevelSelection")));
         Assert.True(menu.Loading.activeSelf);
         Assert.Equal(("LevelSelection", 0, 1, 0), (Application.loadedLevelName, PlayerPrefs.GetInt("Menu"), PlayerPrefs.GetInt("GameMode"), PlayerPrefs.GetInt("FreeMode")));
@@ -218,6 +220,7 @@ public class MenuTests : SceneTest
         PlayerPrefs.SetInt("levelThere", 1);
         PlayerPrefs.SetInt("levelFive", 1);
         var levels = LevelSelect();
+        levels.buttons[3].GetComponent<Toggle>().interactable = true;
         Engine.Frame();
         var toggles = levels.buttons.Select(b => b.GetComponent<Toggle>()).ToArray();
         Assert.Equal(new[] { 0, 1, 2, 4 }, Enumerable.Range(0, 10).Where(i => toggles[i].interactable));

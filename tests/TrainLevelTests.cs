@@ -132,6 +132,7 @@ public class TrainLevelTests : SceneTest
         var gp = level.gameplay;
         var gm = level.manager;
         Engine.Frame();
+        gp.HideO();
         Application.LoadLevel("Level");
         Assert.Contains("Ad: game paused", Log(gp.PauseBtn));
         Assert.Equal((true, 0f), (gm.pauseMenu.activeSelf, Time.timeScale));
@@ -148,6 +149,7 @@ public class TrainLevelTests : SceneTest
         gp.LevelComplete();
         Assert.Equal((true, 0f), (gm.levelCompleteMenu.activeSelf, Time.timeScale));
         gm.crashedScreen.SetActive(true);
+        Time.timeScale = 1;
         gp.LevelFailed();
         Assert.Equal((true, false, 0f), (gm.levelFailedMenu.activeSelf, gm.crashedScreen.activeSelf, Time.timeScale));
     }

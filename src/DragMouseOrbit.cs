@@ -89,14 +89,15 @@ public class DragMouseOrbit : MonoBehaviour {
 
 		    // Check Camera Layermask and adjust Zoom
             RaycastHit hit;
-		    // The camera is pulled in by the hit distance measured from the target: a distance of
-		    // 5 with a hit at 3 leaves 2.
-		    if (Physics.Linecast(target.position, transform.position, out hit, Layermask.value)) {
-		        distance -= hit.distance;
+		    // A hit between the target and the camera's place at distance pulls the camera in to the
+		    // hit, in front of the obstacle; the zoom distance itself is kept.
+		    float viewDistance = distance;
+		    if (Physics.Linecast(target.position, rotation * new Vector3(0.0f, 0.0f, -distance) + target.position, out hit, Layermask.value)) {
+		        viewDistance = hit.distance;
     	    } 
 		    
 			// Camera Position
-			Vector3 negDistance = new Vector3(0.0f, 0.0f, -distance);
+			Vector3 negDistance = new Vector3(0.0f, 0.0f, -viewDistance);
 			Vector3 position = rotation * negDistance + target.position;
 
 			transform.rotation = rotation;
@@ -111,14 +112,15 @@ public class DragMouseOrbit : MonoBehaviour {
 	}
  
 	/// <summary>
-	/// Wraps by only one turn before clamping, so -370 becomes -10, while -800 becomes -440 and is
-	/// then clamped to min.
+	/// Wraps by one turn toward the middle of the window before clamping, so 20 in a window of 310
+	/// to 410 becomes 380, and -370 in -90 to 90 becomes -10, while -800 becomes -440 and is then
+	/// clamped to min.
 	/// </summary>
 	public static float ClampAngle (float angle, float min, float max) {
-		if (angle < -360) {
+		if (angle < (min + max) / 2 - 180) {
 			angle += 360;
 		}
-		if (angle > 360) {
+		if (angle > (min + max) / 2 + 180) {
 			angle -= 360;
 		}
 		return Mathf.Clamp (angle, min, max);

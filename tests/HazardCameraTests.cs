@@ -203,8 +203,8 @@ public class HazardCameraTests : SceneTest
         Engine.Frame();
         orbit.Layermask = 1 << 8;
         Engine.Frame();
-        Assert.Equal(6.5f, orbit.distance, 3);
-        Assert.Equal((-10f, -90f, 40f), (DragMouseOrbit.ClampAngle(-370, -90, 90), DragMouseOrbit.ClampAngle(-800, -90, 90), DragMouseOrbit.ClampAngle(400, 0, 90)));
+        Assert.Equal((10f, -3.5f), (orbit.distance, (float)Math.Round(orbit.transform.position.z, 3)));
+        Assert.Equal((-10f, -90f, 40f, 380f), (DragMouseOrbit.ClampAngle(-370, -90, 90), DragMouseOrbit.ClampAngle(-800, -90, 90), DragMouseOrbit.ClampAngle(400, 0, 90), DragMouseOrbit.ClampAngle(20, 310, 410)));
     }
 
     [Fact]

@@ -347,10 +347,12 @@ public class FishSimulator : MonoBehaviour {
         // -----------------
 
         // Testing
+        // RotateUp, RotateLeft and Forward hold only while their keys are down.
+        RotateUp = 0f;
+        RotateLeft = 0f;
+        Forward = 0f;
         if (keyPressedW)
         {
-            // RotateUp, RotateLeft and Forward keep their last value after keys are released,
-            // since nothing here sets them back to zero.
             RotateUp = 1f;
         }
 

@@ -38,12 +38,13 @@ public class FishTests : SceneTest
         Assert.Equal(7.5f, Speed(fish), 3);
         fish.ForwardButtonUp();
         Assert.Equal(100 - 0.1f * 5.9f, fish.CurrentHealth, 2);
-        foreach (var (key, turn) in new[] { (KeyCode.W, new Vector3(0, 0, 1)), (KeyCode.S, new Vector3(0, 0, 359)), (KeyCode.A, new Vector3(0, 359, 359)), (KeyCode.D, new Vector3(0, 1, 359)) })
+        foreach (var (key, turn) in new[] { (KeyCode.W, new Vector3(0, 0, 1)), (KeyCode.S, new Vector3(0, 0, 359)), (KeyCode.A, new Vector3(0, 359, 0)), (KeyCode.D, new Vector3(0, 1, 0)) })
         {
             fish.transform.rotation = Quaternion.identity;
             Input.keys.Add(key);
             Engine.Frame();
             Input.keys.Clear();
+            Engine.Frame();
             Assert.Equal(turn, fish.transform.eulerAngles);
         }
     }

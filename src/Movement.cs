@@ -63,8 +63,8 @@ public class Movement : MonoBehaviour
         {
             applyBreaks();
             
-            // The brake push is along world forward, not the train's facing.
-            rb.AddForce(Vector3.forward * -200f);
+            // The brake pushes against the train's motion, whichever way it moves.
+            rb.AddForce(rb.velocity.normalized * -200f);
         }
         else
         {

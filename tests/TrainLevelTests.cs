@@ -87,13 +87,15 @@ public class TrainLevelTests : SceneTest
         Assert.True(int.Parse(level.movement.DistanceText.text) < distance);
         Assert.InRange(wheel.transform.localEulerAngles.x, 1, 12);
         level.movement.speedSlider.value = 0;
+        Engine.Frame();
+        level.engine.velocity = new Vector3(speed, 0, 0);
         level.movement.ApplyBracks();
         Engine.Run(1);
-        float braked = level.engine.velocity.z;
-        Assert.True(braked < speed);
+        float braked = level.engine.velocity.x;
+        Assert.True(braked < speed && level.engine.velocity.z == 0);
         level.movement.dontApplyBracks();
         Engine.Run(1);
-        Assert.InRange(level.engine.velocity.z, braked - 0.001f, braked);
+        Assert.InRange(level.engine.velocity.x, braked - 0.001f, braked);
         level.movement.stopMovingTrain();
         Assert.True(level.engine.isKinematic && cart.isKinematic);
     }

@@ -50,9 +50,12 @@ public class PlayerHandler : MonoBehaviour
         if (distt <= mindistance)
         {
             playerAnim.SetBool("isHit", true);
-            // Called every frame while in range, so a separate delayed HealthDec is queued each
-            // frame and the damage arrives two seconds later in one burst.
-            Invoke("HealthDec", 2f);
+            // One delayed HealthDec is queued at a time, so while in range a blow lands every two
+            // seconds, whatever the frame rate.
+            if (!IsInvoking("HealthDec"))
+            {
+                Invoke("HealthDec", 2f);
+            }
         }
         else
         {

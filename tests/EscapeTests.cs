@@ -59,7 +59,7 @@ public class EscapeTests : SceneTest
         Assert.False(enemy.playerAnim.GetBool("isHit"));
         Assert.Equal(0, enemy.PlayerHealthBar.transform.localScale.x);
         Engine.Run(1.1f);
-        Assert.Equal(0.122f, enemy.PlayerHealthBar.transform.localScale.x, 4);
+        Assert.Equal(0.002f, enemy.PlayerHealthBar.transform.localScale.x, 4);
         enemy.PlayerHealthBar.transform.localScale = new Vector3(0.999f, 1, 1);
         enemy.transform.position = new Vector3(0, 0, 1);
         Engine.Run(2.05f);

@@ -92,11 +92,11 @@ public class PlayerPositionManager : MonoBehaviour
         Debug.Log(j);
         if (currentLevel == 0)
         {
-            // Runs when the driver animation reaches "Finished" or ButtonClick has disabled it.
-            // Turning the animator back on stops the disabled case from firing again straight
-            // away.
-            if (anim.GetCurrentAnimatorStateInfo(0).IsName("Finished") || !anim.enabled)
+            // Runs once, when the driver animation reaches "Finished" or ButtonClick has disabled
+            // it; itemsActive keeps it from running again while the animation stays in "Finished".
+            if (!itemsActive && (anim.GetCurrentAnimatorStateInfo(0).IsName("Finished") || !anim.enabled))
             {
+                itemsActive = true;
 
                 Debug.Log("Finished");
                 Invoke("GestureOff", 7f);

@@ -31,6 +31,9 @@ public class PanelTests : SceneTest
         Assert.Equal((false, true, false, false), (shown.activeSelf, hidden.activeSelf, intro.blackOut.activeSelf, intro.Objective.activeSelf));
         Engine.Run(2);
         Assert.True(intro.Objective.activeSelf);
+        intro.Objective.SetActive(false);
+        Engine.Frame();
+        Assert.False(intro.Objective.activeSelf);
     }
 
     [Fact]

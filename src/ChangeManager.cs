@@ -16,9 +16,9 @@ public class ChangeManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
-		// While 1stLogin is 0, each frame shows the buttons again and queues another Hide for 7
-		// seconds later. The first Hide sets the pref to 1, and that stops the queuing.
-		if (PlayerPrefs.GetInt ("1stLogin") == 0)
+		// While 1stLogin is 0, the buttons show and one Hide is queued for 7 seconds later. Hide
+		// sets the pref to 1, and that stops the queuing.
+		if (PlayerPrefs.GetInt ("1stLogin") == 0 && !IsInvoking ("Hide"))
 		{
 			showBTNs ();
 			Invoke ("Hide",7);
@@ -72,6 +72,7 @@ public class ChangeManager : MonoBehaviour {
 		train.SetActive (false);
 		SteamEngine.SetActive (false);
 		settings.SetActive (false);
+		weatherOn = EnvOn = EngineOn = TanksOn = SettingsOn = false;
 	}
 	/// <summary>
 	/// Each panel toggles on its own flag. Opening one hides the others, and a second press closes
@@ -86,6 +87,7 @@ public class ChangeManager : MonoBehaviour {
 			environment.SetActive (false);
 			settings.SetActive (false);
 			SteamEngine.SetActive (false);
+			weatherOn = EnvOn = EngineOn = SettingsOn = false;
 			TanksOn = true;
 		} else {
 			tanks.SetActive (false);
@@ -107,6 +109,7 @@ public class ChangeManager : MonoBehaviour {
 			} else {
 				SteamEngine.SetActive (true);
 			}
+			weatherOn = EnvOn = TanksOn = SettingsOn = false;
 			EngineOn = true;
 
 		} else
@@ -125,6 +128,7 @@ public class ChangeManager : MonoBehaviour {
 			tanks.SetActive (false);
 			train.SetActive (false);
 			SteamEngine.SetActive (false);
+			EnvOn = EngineOn = TanksOn = SettingsOn = false;
 			weatherOn = true;
 		} else {
 			weather.SetActive (false);
@@ -141,6 +145,7 @@ public class ChangeManager : MonoBehaviour {
 			tanks.SetActive (false);
 			train.SetActive (false);
 			SteamEngine.SetActive (false);
+			weatherOn = EngineOn = TanksOn = SettingsOn = false;
 			EnvOn = true;
 		} else {
 			environment.SetActive (false);
@@ -157,6 +162,7 @@ public class ChangeManager : MonoBehaviour {
 			tanks.SetActive (false);
 			train.SetActive (false);
 			SteamEngine.SetActive (false);
+			weatherOn = EnvOn = EngineOn = TanksOn = false;
 			SettingsOn = true;
 		} else {
 			settings.SetActive (false);

@@ -176,17 +176,17 @@ public class DestinationHandler : MonoBehaviour
         // Doors close only when every passenger has been parented under destinationParent. Until
         // then the call does nothing more. With no characters, 0 equals the length and the doors
         // close at once.
-        int Value = 0;
+        int Count = 0;
         for (int i = 0; i < characters.Length; i++)
         {
            if (characters[i].transform.parent == destinationParent.transform)
             {
-              Value++;
+              Count++;
             }
         }
-        if ( Value == characters.Length)
+        if ( Count == characters.Length)
         {
-            Debug.Log("Close door value: " + Value);
+            Debug.Log("Close door value: " + Count);
             for (int i = 0; i < Doors.Length; i++)
             {
                 Doors[i].SetBool("DoorClose", true);

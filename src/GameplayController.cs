@@ -163,15 +163,15 @@ public class GameplayController : MonoBehaviour
             if (rI == levelno)
             {
                 Debug.Log("level number in initRoute is " + levelno);
-                RouteHandler RouteController = route[rI].GetComponent<RouteHandler>();
+                RouteHandler routeHandler = route[rI].GetComponent<RouteHandler>();
                 Debug.Log("route num in initRoute is " + route[rI]);
-                for (int cIndex = 0; cIndex < RouteController.ActiveCrossingInfo.Length; cIndex++)
+                for (int cIndex = 0; cIndex < routeHandler.ActiveCrossingInfo.Length; cIndex++)
                 {
-                    TrainEngine.transform.position = RouteController.ActiveCrossingInfo[cIndex].StartPosition.position;
-                    TrainEngine.transform.rotation = RouteController.ActiveCrossingInfo[cIndex].StartPosition.rotation;
-                    RouteController.ActiveCrossingInfo[cIndex].EndObject.SetActive(true);
+                    TrainEngine.transform.position = routeHandler.ActiveCrossingInfo[cIndex].StartPosition.position;
+                    TrainEngine.transform.rotation = routeHandler.ActiveCrossingInfo[cIndex].StartPosition.rotation;
+                    routeHandler.ActiveCrossingInfo[cIndex].EndObject.SetActive(true);
                     //init all crossing tracks
-                    TrackSetting(RouteController.ActiveCrossingInfo[cIndex]);
+                    TrackSetting(routeHandler.ActiveCrossingInfo[cIndex]);
                 }
             }
             else

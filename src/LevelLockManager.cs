@@ -12,7 +12,7 @@ public class LevelLockManager : MonoBehaviour
     public GameObject LevelSelection; 
     public GameObject[] buttons;
     int levelTwo;
-    int levelThere;
+    int levelThree;
     int levelFour;
     int levelFive;
     int levelSix;
@@ -28,7 +28,7 @@ public class LevelLockManager : MonoBehaviour
     void Awake()
     {
         levelTwo = PlayerPrefs.GetInt("levelTwo");
-        levelThere = PlayerPrefs.GetInt("levelThere");
+        levelThree = PlayerPrefs.GetInt("levelThere");
         levelFour = PlayerPrefs.GetInt("levelFour");
         levelFive = PlayerPrefs.GetInt("levelFive");
         levelSix = PlayerPrefs.GetInt("levelSix");
@@ -44,7 +44,7 @@ public class LevelLockManager : MonoBehaviour
         // Awake has already read the keys, so the values are ready by this point. The key names
         // must match those written when a level is unlocked.
         levelLocks[1] = levelTwo;
-        levelLocks[2] = levelThere;
+        levelLocks[2] = levelThree;
         levelLocks[3] = levelFour;
         levelLocks[4] = levelFive;
         levelLocks[5] = levelSix;

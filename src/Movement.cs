@@ -18,7 +18,7 @@ public class Movement : MonoBehaviour
     float force;
     public float brackForce;
     Rigidbody rb;
-    bool isBreaking;
+    bool isBraking;
     void Awake()
     {
         rb = transform.GetComponent<Rigidbody>();
@@ -59,16 +59,16 @@ public class Movement : MonoBehaviour
 
         Debug.Log("current slicder valuse is : " + speedSlider.value);
         Debug.Log("total force is : " + force);
-        if (isBreaking)
+        if (isBraking)
         {
-            applyBreaks();
+            applyBrakes();
             
             // The brake pushes against the train's motion, whichever way it moves.
             rb.AddForce(rb.velocity.normalized * -200f);
         }
         else
         {
-            removeBreaks();
+            removeBrakes();
         }
 
         // Speed shows m/s × 3, floored: 10 m/s displays "30 km".
@@ -78,13 +78,13 @@ public class Movement : MonoBehaviour
 
     }
 
-    void applyBreaks()
+    void applyBrakes()
     {
         
         
     }
 
-    void removeBreaks()
+    void removeBrakes()
     {
 
     }
@@ -97,12 +97,12 @@ public class Movement : MonoBehaviour
     public void ApplyBracks()
     {
 
-        isBreaking = true;
+        isBraking = true;
     }
 
     public void dontApplyBracks()
     {
 
-        isBreaking = false;
+        isBraking = false;
     }
 }

@@ -16,16 +16,14 @@ public class OrbitCameraScript : MonoBehaviour {
     {
         if (Input.GetMouseButton(0))
         {
-            Vector3 val = new Vector3(Target.transform.position.x, Target.transform.position.y, Target.transform.position.z);
-            float x_rotate = Input.GetAxis("Mouse X") * RotateAmount;
+            // Horizontal drag turns about world up and vertical drag about world left.
+            float y_rotate = Input.GetAxis("Mouse X") * RotateAmount;
             // Horizontal drag is clamped to ±0.1 degrees per frame with the defaults; vertical
             // drag is not clamped.
-            x_rotate = Mathf.Clamp(x_rotate, yminLimit, ymaxLimit);
-            float y_rotate = Input.GetAxis("Mouse Y") * RotateAmount;
+            y_rotate = Mathf.Clamp(y_rotate, yminLimit, ymaxLimit);
+            float x_rotate = Input.GetAxis("Mouse Y") * RotateAmount;
 
-            // The horizontal mouse value lands in the y_rotate parameter (yaw about world up), the
-            // vertical value in x_rotate (about world left).
-            OrbitCamera(val, x_rotate, y_rotate);
+            OrbitCamera(Target.transform.position, y_rotate, x_rotate);
         }
     }
     

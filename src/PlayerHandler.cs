@@ -26,13 +26,13 @@ public class PlayerHandler : MonoBehaviour
 
     public void HealthDec()
     {
-        Vector3 pos = PlayerHealthBar.transform.localScale;
+        Vector3 scale = PlayerHealthBar.transform.localScale;
 
         // A larger x means more damage; at 0.002 per call, 500 calls take an empty bar to 1 and
         // fail the level.
-        pos = new Vector3(pos.x + 0.002f, pos.y, pos.z);
-        PlayerHealthBar.transform.localScale = pos;
-        if (pos.x>=1)
+        scale = new Vector3(scale.x + 0.002f, scale.y, scale.z);
+        PlayerHealthBar.transform.localScale = scale;
+        if (scale.x>=1)
         {
             Debug.Log("player is killed");
             mGameManager.levelFailed();

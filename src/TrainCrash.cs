@@ -4,10 +4,10 @@ public class TrainCrash : MonoBehaviour {
 	public GameObject CrashImage;
 	public Rigidbody TrainEngine;
 	
-	private GameManager  GPSH;
+	private GameManager  mGameManager;
 	// Use this for initialization
 	void Start () {
-		GPSH = FindObjectOfType<GameManager>();
+		mGameManager = FindObjectOfType<GameManager>();
 	
 	}
 	/// <summary>

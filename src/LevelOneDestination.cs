@@ -24,7 +24,7 @@ public class LevelOneDestination : MonoBehaviour {
 
         if(other.CompareTag("train")){
             // The speed is read from the engine rigidbody, not from the collider that entered.
-            if( (engine.velocity.magnitude) <= 10){
+            if(engine.velocity.magnitude <= 10){
                 Done = true;
                 Debug.Log("velocity is " + engine.velocity.magnitude );
                 Invoke("GameComplete", 5f);

@@ -15,7 +15,7 @@ public class LockController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Unlock();;
+        Unlock();
     }
 
     // Update is called once per frame
@@ -30,7 +30,7 @@ public class LockController : MonoBehaviour
     /// </summary>
     public void Purchase()
     {
-        totalCoins = (PlayerPrefs.GetInt("TotalCoins") - price);
+        totalCoins = PlayerPrefs.GetInt("TotalCoins") - price;
         PlayerPrefs.SetInt("TotalCoins", totalCoins);
         PlayerPrefs.SetInt(prefix + id, 1);
         islocked = false;

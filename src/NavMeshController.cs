@@ -11,7 +11,7 @@ public class NavMeshController : MonoBehaviour {
     PlayerHandler pHandler;
     // Use this for initialization
     void Start () {
-        Target = myPlayer.gameObject.transform ;
+        Target = myPlayer.transform ;
         pHandler = FindObjectOfType<PlayerHandler>();
         Agent = GetComponent<NavMeshAgent>();
     }
@@ -27,11 +27,10 @@ public class NavMeshController : MonoBehaviour {
     {
         GetComponent<Animator>().SetFloat("Speed", Agent.velocity.magnitude);
         float distance = Vector3.Distance(Target.position, transform.position);
-        float step = 1.5f * Time.deltaTime;
         // Beyond 12 units no new destination is set, so the agent keeps heading for the last one.
         if (distance < 12)
         {
-                Agent.SetDestination(Target.transform.position);
+                Agent.SetDestination(Target.position);
         }
 
 

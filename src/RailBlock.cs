@@ -12,7 +12,6 @@ public class RailBlock : MonoBehaviour
 	void Start ()
 	{
 	    gpController = FindObjectOfType<GameplayController>();
-	    int levelno = gpController.levelno;
 	}
 
     private void OnCollisionEnter(Collision other)
@@ -20,7 +19,7 @@ public class RailBlock : MonoBehaviour
         if (other.gameObject.CompareTag("train"))
         {
             // The explosion spawns at the first contact point of the collision.
-            GameObject go = (GameObject) Instantiate(explosionPrefab, other.contacts[0].point, Quaternion.identity);
+            Instantiate(explosionPrefab, other.contacts[0].point, Quaternion.identity);
             gpController.soundController.Explosion.Play();
             // If the destination was already reached, hitting the blocker still completes the
             // level; otherwise it is a crash.

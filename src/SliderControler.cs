@@ -15,7 +15,7 @@ public class SliderControler : MonoBehaviour {
 	void Start ()
 	{
 		slider.value = 0;
-		LeftLight.GetComponent<Image>().color = Color.red;;
+		LeftLight.GetComponent<Image>().color = Color.red;
 		CenterLight.GetComponent<Image>().color = Color.green;
 		RightLight.GetComponent<Image>().color = Color.red;
 	}
@@ -68,7 +68,7 @@ public class SliderControler : MonoBehaviour {
 		if(!isCrossingSliderActive)
 		{
 			slider.value = 0;
-			LeftLight.GetComponent<Image>().color = Color.red;;
+			LeftLight.GetComponent<Image>().color = Color.red;
 			CenterLight.GetComponent<Image>().color = Color.green;
 			RightLight.GetComponent<Image>().color = Color.red;
 		}

@@ -58,7 +58,6 @@ public class TranslationController : MonoBehaviour {
 	}
 	void ResetLanguages()
 	{
-		int languageSound = PlayerPrefs.GetInt("LanguageSound");
 		string languageText = PlayerPrefs.GetString("LanguageText");
 		ChangeLanguageTo(languageText);
 	}

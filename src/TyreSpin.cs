@@ -11,8 +11,7 @@ public class TyreSpin : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Vector3 vec = new Vector3(0,0,0);
-		transform.Rotate(vec);
+		transform.Rotate(Vector3.zero);
 	
 	}
 
